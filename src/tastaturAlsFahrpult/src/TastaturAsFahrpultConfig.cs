@@ -76,6 +76,15 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
             }
 
             this.geraeteEingabeAssignedToKeyCodeBindingSource.AddingNew += (_, e) => e.NewObject = new FahrpultDataTypes.GeraeteEingabeAssignedToKeyCode();
+            // Mono's Windows Forms do not select the cell's value in the drop-down of an enum column by themselves
+            this.dataGridView1.EditingControlShowing += (_, e) =>
+            {
+                ComboBox auswahl = e.Control as ComboBox;
+                if (auswahl != null)
+                {
+                    auswahl.SelectedItem = this.dataGridView1.CurrentCell.Value;
+                }
+            };
 
             Eingabe = FahrpultEntryPoints.KeyTranslation;
         }
@@ -87,7 +96,7 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
         {
             this.Close();
             
-            string path = Path.Combine(Datei.GetZusiDataDirs()[0], @"_Setup\input");
+            string path = Path.Combine(Datei.GetZusiDataDirs()[0], Path.Combine("_Setup", "input"));
             if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
@@ -113,14 +122,17 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
 
         private void menuDauerfeuer_Click(object sender, EventArgs e)
         {
+            dataGridView1.AllowUserToAddRows = false;
             foreach (FahrpultDataTypes.GeraeteEingabeAssignedToKeyCode v in FahrpultDataTypes.GeraeteEingabeAssignedToKeyCode.CreateErgaenzung())
             {
                 geraeteEingabeAssignedToKeyCodeBindingSource.Add(v);
             }
+            dataGridView1.AllowUserToAddRows = true;
         }
 
         private void menuPfeife_Click(object sender, EventArgs e)
         {
+            dataGridView1.AllowUserToAddRows = false;
             geraeteEingabeAssignedToKeyCodeBindingSource.Add(new FahrpultDataTypes.GeraeteEingabeAssignedToKeyCode()
             {
                 BindingType = FahrpultDataTypes.KeyCodeBindingType.Down,
@@ -137,10 +149,12 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
                 Aktion = FahrpultDataTypes.TastaturAktion.Up,
                 Kommando = FahrpultDataTypes.Tastaturkommando.Pfeife_Up
             });
+            dataGridView1.AllowUserToAddRows = true;
         }
 
         private void menuFahrschalter_Click(object sender, EventArgs e)
         {
+            dataGridView1.AllowUserToAddRows = false;
             geraeteEingabeAssignedToKeyCodeBindingSource.Add(new FahrpultDataTypes.GeraeteEingabeAssignedToKeyCode()
             {
                 BindingType = FahrpultDataTypes.KeyCodeBindingType.Down,
@@ -173,6 +187,7 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
                 Aktion = FahrpultDataTypes.TastaturAktion.Ab_Up,
                 Kommando = FahrpultDataTypes.Tastaturkommando.FahrschalterAb_Up
             });
+            dataGridView1.AllowUserToAddRows = true;
         }
 
         private void Save(string pfad)
@@ -209,12 +224,14 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
             {
                 ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.GeraeteEingabeAssignedToKeyCode[] v = ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.GeraeteEingabeAssignedToKeyCode.EntyCopy(new List<ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.GeraeteEingabeAssignedToKeyCode>(value).ToArray());
 
+                this.dataGridView1.AllowUserToAddRows = false;
                 this.geraeteEingabeAssignedToKeyCodeBindingSource.Clear();
 
                 foreach (ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.GeraeteEingabeAssignedToKeyCode i in v)
                 {
                     this.geraeteEingabeAssignedToKeyCodeBindingSource.Add(i);
                 }
+                this.dataGridView1.AllowUserToAddRows = true;
             }
         }
 
@@ -223,9 +240,9 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
             string[] baseDirs = Datei.GetZusiDataDirs();
             SaveFileDialog d = new SaveFileDialog();
             d.InitialDirectory = baseDirs[0];
-            if (Directory.Exists(Path.Combine(baseDirs[0], @"_Setup\input")))
+            if (Directory.Exists(Path.Combine(baseDirs[0], Path.Combine("_Setup", "input"))))
             {
-                d.InitialDirectory=Path.Combine(baseDirs[0], @"_Setup\input");
+                d.InitialDirectory=Path.Combine(baseDirs[0], Path.Combine("_Setup", "input"));
             }
             d.Filter = "Tastatur als Fahrpult (*.tastaturfahrpult.xml)|*.tastaturfahrpult.xml|Alle Dateien|*.*";
 
@@ -251,9 +268,9 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
             d.Multiselect = true;
             foreach (string curPath in baseDirs)
             {
-                if (Directory.Exists(Path.Combine(curPath, @"_Setup\input")))
+                if (Directory.Exists(Path.Combine(curPath, Path.Combine("_Setup", "input"))))
                 {
-                    d.InitialFolder = Path.Combine(curPath, @"_Setup\input");
+                    d.InitialFolder = Path.Combine(curPath, Path.Combine("_Setup", "input"));
                     break;
                 }
             }
@@ -274,6 +291,7 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
                             return;
                         }
                     }
+                    dataGridView1.AllowUserToAddRows = false;
                     foreach (string path in d.FileNames)
                     {
                         using (FileStream stream = File.OpenRead(path))
@@ -299,6 +317,7 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
                 {
                     MessageBox.Show("Fehler beim Laden:\r\n" + ex.ToString(), "Datei laden", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
+                dataGridView1.AllowUserToAddRows = true;
             }
         }
 

@@ -151,6 +151,7 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
         public static void Grundzustand()
         {
             LogDebug(string.Format("{0} Grundzustand()\r\n", DateTime.Now.ToLongTimeString()));
+            LoadKeyTranslation();
             InitHook();
             toBeDelivered.Clear();
             ersterTastendruck.Clear();
@@ -176,6 +177,19 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
                 }
                 return m_ZusiTempPfad;
             }
+        }
+
+        private static void InitHook()
+        {
+            // Zusi ruft Grundzustand bei jedem Neustart auf: einen noch gesetzten Hook zuerst entfernen
+            if (hhk != IntPtr.Zero)
+            {
+                UnhookWindowsHookEx(hhk);
+            }
+            keepAlive = GetMsgProc2;
+            keybdHookProc = Marshal.GetFunctionPointerForDelegate(keepAlive);
+            // 3: WH_GETMESSAGE, nur für den Thread von Zusi
+            hhk = SetWindowsHookExA(3, keybdHookProc, IntPtr.Zero, GetCurrentThreadId());
         }
 
         private static int GetMsgProc2(int nCode, int wParam, IntPtr lParam)
@@ -236,19 +250,19 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
         {
             Directory.CreateDirectory(ZusiTempPfad);
 
-            if (!File.Exists(ZusiTempPfad + "\\TastaturErweitert_error.log"))
+            if (!File.Exists(Path.Combine(ZusiTempPfad, "TastaturErweitert_error.log")))
             {
-                File.Create(ZusiTempPfad + "\\TastaturErweitert_error.log").Close();
+                File.Create(Path.Combine(ZusiTempPfad, "TastaturErweitert_error.log")).Close();
             }
 
-            File.AppendAllText(ZusiTempPfad + "\\TastaturErweitert_error.log", string.Format("{0} {1}\r\n", DateTime.Now.ToLongTimeString(), value));
+            File.AppendAllText(Path.Combine(ZusiTempPfad, "TastaturErweitert_error.log"), string.Format("{0} {1}\r\n", DateTime.Now.ToLongTimeString(), value));
         }
 
         public static void LogDebug(string value)
         {
-            if (File.Exists(ZusiTempPfad + "\\TastaturErweitert_debug.log"))
+            if (File.Exists(Path.Combine(ZusiTempPfad, "TastaturErweitert_debug.log")))
             {
-                File.AppendAllText(ZusiTempPfad + "\\TastaturErweitert_debug.log", string.Format("{0} {1}\r\n", DateTime.Now.ToLongTimeString(), value));
+                File.AppendAllText(Path.Combine(ZusiTempPfad, "TastaturErweitert_debug.log"), string.Format("{0} {1}\r\n", DateTime.Now.ToLongTimeString(), value));
             }
         }
 
