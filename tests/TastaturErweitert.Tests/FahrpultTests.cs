@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Xunit;
 
 using ZusiCLIProject.EntryPoints;
-using ZusiCLIProject.FileLibrary.Zusi3;
 using ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes;
 
 namespace ZusiCLIProject.Tests
