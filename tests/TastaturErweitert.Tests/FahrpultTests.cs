@@ -50,6 +50,8 @@ namespace ZusiCLIProject.Tests
         {
             Testdaten.Anlegen();
             File.WriteAllText(Testdaten.Tastaturdatei, "<Zusi><TastaturAlsFahr");
+            string debugLog = Path.Combine(Directory.CreateDirectory(Path.Combine(Testdaten.Verzeichnis, "Temp")).FullName, "TastaturErweitert_debug.log");
+            File.WriteAllText(debugLog, "");
 
             ZusiStandIn.ZusiStandIn.Grundzustand();
 
@@ -57,6 +59,7 @@ namespace ZusiCLIProject.Tests
             Assert.Equal(new string[] { "Fahrschalter Auf_Down FahrschalterAuf_Down 0 0" }, Text(ZusiStandIn.ZusiStandIn.Taste(Keys.NumPad8, true)));
             Assert.Empty(ZusiStandIn.ZusiStandIn.Taste(Keys.NumPad8, false));
             Assert.Contains("Fehler beim Laden der Konfiguration", File.ReadAllText(Path.Combine(Testdaten.Verzeichnis, "Temp", "TastaturErweitert_error.log")));
+            Assert.Contains("Grundzustand()", File.ReadAllText(debugLog));
         }
 
         private static GeraeteEingabeAssignedToKeyCode Zeile(KeyCodeBindingType art, Keys taste, TastaturAktion aktion, Tastaturkommando kommando)
