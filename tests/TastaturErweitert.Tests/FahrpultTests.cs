@@ -4,9 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 
 using ZusiCLIProject.EntryPoints;
+using ZusiCLIProject.FileLibrary.Zusi3;
 using ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes;
 
 namespace ZusiCLIProject.Tests
@@ -60,6 +62,20 @@ namespace ZusiCLIProject.Tests
             Assert.Empty(ZusiStandIn.ZusiStandIn.Taste(Keys.NumPad8, false));
             Assert.Contains("Fehler beim Laden der Konfiguration", File.ReadAllText(Path.Combine(Testdaten.Verzeichnis, "Temp", "TastaturErweitert_error.log")));
             Assert.Contains("Grundzustand()", File.ReadAllText(debugLog));
+
+            // Ohne Datenverzeichnis gibt es kein Protokoll, und ein Fehler im Frame bleibt im Plug-in
+            FieldInfo tempPfad = typeof(FahrpultEntryPoints).GetField("m_ZusiTempPfad", BindingFlags.NonPublic | BindingFlags.Static);
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Zusi3");
+            tempPfad.SetValue(null, null);
+            try
+            {
+                TastaturErweitert.BerechnenEx(IntPtr.Zero, plugIn, 0, IntPtr.Zero, 1, IntPtr.Zero);
+            }
+            finally
+            {
+                tempPfad.SetValue(null, null);
+                Testdaten.Anlegen();
+            }
         }
 
         private static GeraeteEingabeAssignedToKeyCode Zeile(KeyCodeBindingType art, Keys taste, TastaturAktion aktion, Tastaturkommando kommando)

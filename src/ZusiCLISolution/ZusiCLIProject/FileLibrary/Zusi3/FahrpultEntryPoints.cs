@@ -248,6 +248,11 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
 
         public static void LogError(string value)
         {
+            // Ohne Datenverzeichnis von Zusi gibt es keinen Ort für das Protokoll
+            if (ZusiTempPfad.Length == 0)
+            {
+                return;
+            }
             Directory.CreateDirectory(ZusiTempPfad);
 
             if (!File.Exists(Path.Combine(ZusiTempPfad, "TastaturErweitert_error.log")))
