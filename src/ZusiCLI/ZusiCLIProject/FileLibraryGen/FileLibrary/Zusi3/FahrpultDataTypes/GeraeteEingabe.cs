@@ -31,7 +31,7 @@ namespace ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes
             data[offset + 1] = (byte)Aktion;
             data[offset + 2] = (byte)Kommando;
             Array.Copy(BitConverter.GetBytes(Wert), 0, data, offset + 3, 4);
-            Array.Copy(BitConverter.GetBytes(Parameter), 0, data, offset + 7, 2 + 2);
+            Array.Copy(BitConverter.GetBytes(Parameter), 0, data, offset + 7, 4);
 
             offset += 11;
         }
