@@ -85,7 +85,7 @@ namespace ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes
                             {
                                 if (Enum.GetName(typeof(TastaturAktion), tastaturAktion).EndsWith("Down"))
                                 {
-                                    TastaturAktionDownUpZuordnung.Add(tastaturAktion, (TastaturAktion)(byte)((byte)tastaturAktion + 1));
+                                    TastaturAktionDownUpZuordnung.Add(tastaturAktion, tastaturAktion + 1);
                                 }
                                 else
                                 {
@@ -98,7 +98,7 @@ namespace ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes
                             {
                                 if (Enum.GetName(typeof(Tastaturkommando), tastaturKommando).EndsWith("Down"))
                                 {
-                                    TastaturkommandoDownUpZuordnung.Add(tastaturKommando, (Tastaturkommando)(byte)((byte)tastaturKommando + 1));
+                                    TastaturkommandoDownUpZuordnung.Add(tastaturKommando, tastaturKommando + 1);
                                 }
                                 else
                                 {
