@@ -186,13 +186,13 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
             {
                 UnhookWindowsHookEx(hhk);
             }
-            keepAlive = GetMsgProc2;
+            keepAlive = HookProc;
             keybdHookProc = Marshal.GetFunctionPointerForDelegate(keepAlive);
             // 3: WH_GETMESSAGE, nur für den Thread von Zusi
             hhk = SetWindowsHookExA(3, keybdHookProc, IntPtr.Zero, GetCurrentThreadId());
         }
 
-        private static int GetMsgProc2(int nCode, int wParam, IntPtr lParam)
+        private static int HookProc(int nCode, int wParam, IntPtr lParam)
         {
             try
             {
@@ -216,22 +216,22 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
                 var keyZusi = reads[2].ToInt32();
                 var scancode = reads[3].ToInt64();
 
-                bool p = reads[1].ToInt32() == 0x100;
+                bool isDown = reads[1].ToInt32() == 0x100;
 
                 bool prevPressedThisKey = ersterTastendruck.ContainsKey((Keys) keyZusi);
 
-                if (p != prevPressedThisKey && p)
+                if (isDown != prevPressedThisKey && isDown)
                 {
                     // new key pressed down
                     ersterTastendruck.Add((Keys)keyZusi, null);
 
-                } else if (p != prevPressedThisKey)
+                } else if (isDown != prevPressedThisKey)
                 {
                     // old key released
                     ersterTastendruck.Remove((Keys)keyZusi);
                 }         
 
-                var addGeraetEingaben = GeraeteEingabeAssignedToKeyCode.FilterByKeyCode(KeyTranslation, p, (Keys)keyZusi, prevPressedThisKey);
+                var addGeraetEingaben = GeraeteEingabeAssignedToKeyCode.FilterByKeyCode(KeyTranslation, isDown, (Keys)keyZusi, prevPressedThisKey);
 
                 toBeDelivered.AddRange(addGeraetEingaben);
 
