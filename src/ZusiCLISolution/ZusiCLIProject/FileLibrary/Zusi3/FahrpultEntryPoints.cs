@@ -85,7 +85,6 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
                 int anzahlZeilen = toBeDelivered.Count;
                 if (anzahlZeilen == 0) { return 0; }
                 anfordernOld = anzahlZeilen;
-                anzahlZeilen = 0;
                 LogDebug(string.Format("{0} Befehlzahl() -> {1}\r\n", DateTime.Now.ToLongTimeString(), anfordernOld));
                 return anfordernOld;
             }
@@ -214,7 +213,6 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
                 }
                 Marshal.Copy(lParam, reads, 0, 4);
                 var keyZusi = reads[2].ToInt32();
-                var scancode = reads[3].ToInt64();
 
                 bool isDown = reads[1].ToInt32() == 0x100;
 
