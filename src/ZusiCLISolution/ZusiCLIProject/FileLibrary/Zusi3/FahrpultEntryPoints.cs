@@ -102,7 +102,7 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
         /// </param>
         /// <param name="AnzEin">
         ///         Anzahl der geschriebenen Eingabegeräte, Wert kann auch größer sein als die Variable AnzEingabeGeraete in der Tasterliste des Fahrpults!
-        ///         In diesem Fall sind die Eingabegeräte Nr >= A_nzEingabeGeraete schon in den vorherigen Funktionsaufrufen gelesen worden.
+        ///         In diesem Fall sind die Eingabegeräte Nr >= AnzEingabeGeraete schon in den vorherigen Funktionsaufrufen gelesen worden.
         /// </param>
         /// <param name="pZustandAusgabe">
         ///         Die zu schreibende Eingabegeräte
@@ -274,9 +274,9 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
         public static void LoadKeyTranslation()
         {
             KeyTranslation = GeraeteEingabeAssignedToKeyCode.CreateErgaenzung().ToArray();
-            String[] filenameZusi = Datei.GetZusiDataDirs();
+            String[] zusiDataDirs = Datei.GetZusiDataDirs();
             String filename = "_Setup\\input\\current.tastaturfahrpult.xml";
-            filename = Datei.TryFindFirstExistingFile(filenameZusi, filename);
+            filename = Datei.TryFindFirstExistingFile(zusiDataDirs, filename);
             if (File.Exists(filename))
             {
                 try
