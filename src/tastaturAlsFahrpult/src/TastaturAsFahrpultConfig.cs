@@ -39,39 +39,29 @@ namespace ZusiCLIProject.FileLibrary.Zusi3
 
             foreach (ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.KeyCodeBindingType t in Enum.GetValues(typeof(ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.KeyCodeBindingType)))
             {
-                Enum.GetName(typeof(ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.KeyCodeBindingType), t);
-
                 this.bindingTypeDataGridViewTextBoxColumn.Items.Add(t);
             }
 
 
             foreach (System.Windows.Forms.Keys t in Enum.GetValues(typeof(System.Windows.Forms.Keys)))
             {
-                Enum.GetName(typeof(System.Windows.Forms.Keys), t);
-
                 this.keyCodeDataGridViewTextBoxColumn.Items.Add(t);
             }
 
 
             foreach (ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.Tastaturzuordnung t in Enum.GetValues(typeof(ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.Tastaturzuordnung)))
             {
-                Enum.GetName(typeof(ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.Tastaturzuordnung), t);
-
                 this.tastaturzuordnungDataGridViewTextBoxColumn.Items.Add(t);
             }
 
             foreach (ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.TastaturAktion t in Enum.GetValues(typeof(ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.TastaturAktion)))
             {
-                Enum.GetName(typeof(ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.TastaturAktion), t);
-
                 this.aktionDataGridViewTextBoxColumn.Items.Add(t);
             }
 
 
             foreach (ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.Tastaturkommando t in Enum.GetValues(typeof(ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.Tastaturkommando)))
             {
-                Enum.GetName(typeof(ZusiCLIProject.FileLibrary.Zusi3.FahrpultDataTypes.Tastaturkommando), t);
-
                 this.kommandoDataGridViewTextBoxColumn.Items.Add(t);
             }
 
